@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class WeaponPos : MonoBehaviour
+{
+    [SerializeField]
+    Transform weaponSystem;
+    [SerializeField]
+    private Transform weaponPosition;
+
+    
+    void Start()
+    {
+        weaponSystem.position = weaponPosition.position;
+    }
+
+    void Update()
+    {
+        weaponSystem.position = weaponPosition.position;
+    }
+}
