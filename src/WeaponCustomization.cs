@@ -20,5 +20,7 @@ public class WeaponCustomization : MonoBehaviour
 
     public void EnableLaser(bool redDotSight)
     {
+        Laser = redDotSight;
+        LaserObj.SetActive(Laser);
     }
 }
