@@ -32,7 +32,6 @@ public class WeaponSystem : MonoBehaviour
 
     private void Start()
     {
-        WeaponSwitch();
         Debug.Log(PlayerPrefs.GetInt("primaryIndex"));
         if (!parentnetworkidentity.isLocalPlayer)
         {
@@ -42,6 +41,7 @@ public class WeaponSystem : MonoBehaviour
 
         Instantiate(primary[PlayerPrefs.GetInt("primaryIndex")], transform);
         Instantiate(secondary[PlayerPrefs.GetInt("secondaryIndex")], transform);
+        WeaponSwitch();
     }
 
     private void Update()
