@@ -1,6 +1,5 @@
 // Stand-in for Mirror in host mode, not Mirror's code: this one process is server and client, so a
 // [Command] and a [ClientRpc] run here at once when called, and the host marks the player it owns.
-using System;
 using UnityEngine;
 
 namespace Mirror
