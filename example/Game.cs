@@ -48,7 +48,7 @@ public static class Game
         SceneManager.LoadScene("Customization");
     }
 
-    // A line that starts with a public method of a behaviour calls it, as a button would; another line is the input held.
+    // A line naming a behaviour's public method calls it, as a button would; another is the input held.
     public static string Step(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -85,7 +85,6 @@ public static class Game
         return box;
     }
 
-    // A player: its body on layer 8, a camera with the weapon's anchor, the health canvas and the weapon holder.
     static Func<string> Player(string name, Vector3 position, bool isLocalPlayer)
     {
         var body = Box(name, position, new(1, 2, 1));

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -9,8 +10,10 @@ public class LoadMainScene : MonoBehaviour
     {
         SceneManager.LoadScene("Main", LoadSceneMode.Additive);
     }
-    void Start()
+    IEnumerator Start()
     {
+        //the scene asked for in Awake loads in the next frame
+        yield return null;
         SceneManager.SetActiveScene(SceneManager.GetSceneByName("Main"));
 
         Scene mainScene = SceneManager.GetActiveScene();

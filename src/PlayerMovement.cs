@@ -23,6 +23,7 @@ public class PlayerMovement : NetworkBehaviour
     RaycastHit slopeHit;
     float slopeAngle;
     bool onSlope;
+    bool jumpPressed;
 
     [Header("Player Look Variables")]
     [SerializeField] private float sensX = 100f;
@@ -78,6 +79,8 @@ public class PlayerMovement : NetworkBehaviour
         //setting the boolean variable to true if players feet is a little bit off from the floor
         isGrounded = Physics.Raycast(transform.position, Vector3.down, (playerHeight / 2) + 0.4f);
 
+        jumpPressed |= Input.GetKeyDown(KeyCode.Space);
+
         //shooting a raycast downwards and finding the angle of the slope the player is standing at.
         //setting the boolean variable to true if player is standing on a slop which is above 10 degrees
         //Setting the new slope direction to player dierction while incorporating the slope they are standing at
@@ -93,6 +96,10 @@ public class PlayerMovement : NetworkBehaviour
             {
                 onSlope = false;
             }
+        }
+        else
+        {
+            onSlope = false;
         }
 
         //new vecotr for the slope in a new direction
@@ -141,10 +148,11 @@ public class PlayerMovement : NetworkBehaviour
 
             //checking to see if the player has pressed the spacebar and jump happens
             //spacebar
-            if (Input.GetKey(KeyCode.Space) && isGrounded == true)
+            if (jumpPressed && isGrounded == true)
             {
                 rb.AddForce(transform.up * jumpForce, ForceMode.Impulse);
             }
+            jumpPressed = false;
         }
 
     }

@@ -34,15 +34,16 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => active;
         public static Scene GetSceneByName(string name) => loaded.Find(s => s.name == name);
 
-        // A load asked for from Awake is done here too, before any Start.
         internal static void LoadPending()
         {
-            while (pending.TryDequeue(out var load))
+            for (var n = pending.Count; n > 0; n--)
             {
+                var load = pending.Dequeue();
                 var scene = building = new Scene { name = load.name };
                 if (load.mode == LoadSceneMode.Single)
                 {
                     loaded.Clear();
+                    Engine.routines.Clear();
                     active = scene;
                 }
                 loaded.Add(scene);

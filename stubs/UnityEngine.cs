@@ -37,7 +37,7 @@ public class GameObject : Object
     public int layer;
     public bool activeSelf { get; private set; } = true;
 
-    // A root goes into the scene being loaded; an asset, made outside a load, into none.
+    // A root joins the scene being loaded, if any.
     public GameObject(string name, Transform parent = null)
     {
         this.name = name;
@@ -50,7 +50,6 @@ public class GameObject : Object
 
     public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
 
-    // The host sets the serialized fields, named as in the object given, before Awake.
     public T AddComponent<T>(object fields = null) where T : Component, new()
     {
         var component = new T { gameObject = this };
@@ -233,7 +232,8 @@ public static class Input
     public static bool GetKey(KeyCode key) => held.Contains(key);
     public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
     public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
-    public static bool GetMouseButtonDown(int button) => GetMouseButton(button) && !before.Contains(KeyCode.Mouse0 + button);
+    public static bool GetKeyDown(KeyCode key) => GetKey(key) && !before.Contains(key);
+    public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 }
 
 public enum CursorLockMode { None, Locked }
@@ -264,11 +264,12 @@ public static class Resources
     public static T[] LoadAll<T>(string path) => assets[path].OfType<T>().ToArray();
 }
 
-// What the host drives: one call runs one frame with the input held in it.
+// A frame with the input held in it; a routine goes on a frame after it yields.
 public static class Engine
 {
     internal const BindingFlags members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     internal static readonly List<GameObject> doomed = [];
+    internal static readonly List<IEnumerator> routines = [];
 
     public static List<T> Active<T>(IEnumerable<Scene> scenes = null) => (scenes ?? SceneManager.loaded).SelectMany(s => s.roots).SelectMany(Tree).SelectMany(t => t.gameObject.components).OfType<T>().ToList();
 
@@ -279,7 +280,10 @@ public static class Engine
         foreach (var behaviour in Active<MonoBehaviour>(scenes).Where(b => !(once && b.started)))
         {
             behaviour.started |= once;
-            behaviour.GetType().GetMethod(method, members)?.Invoke(behaviour, null);
+            if (behaviour.GetType().GetMethod(method, members)?.Invoke(behaviour, null) is IEnumerator routine && routine.MoveNext())
+            {
+                routines.Add(routine);
+            }
         }
     }
 
@@ -287,6 +291,7 @@ public static class Engine
     {
         (Input.before, Input.held, Input.axes) = (Input.held, held.ToHashSet(), axes);
         SceneManager.LoadPending();
+        routines.RemoveAll(r => !r.MoveNext());
         Call("Start", once: true);
         Call("FixedUpdate");
         foreach (var body in Active<Rigidbody>())

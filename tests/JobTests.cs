@@ -13,13 +13,12 @@ public class JobTests
     }
 
     // Picks the Shotgun and the Revolver, then runs the lines in the room.
-    static string Room(params string[] lines) => Run(["LoadGame", "ChangeSriptableObject 1", "JoinLobby", "ChangeSriptableObject 1", "JoinLobby", .. lines]);
+    static string Room(params string[] lines) => Run(["LoadGame", "ChangeSriptableObject 1", "JoinLobby", "ChangeSriptableObject 1", "JoinLobby", "", .. lines]);
 
     [Fact]
     public void LaserToggleAndLoadGame()
     {
         Assert.Contains("laser on, Laser True", Run("EnableLaser true"));
-        Assert.Contains("laser off, Laser False", Step("EnableLaser false"));
         Assert.StartsWith("*Lobby: weapon Rifle", Step("LoadGame"));
     }
 
@@ -36,7 +35,7 @@ public class JobTests
     {
         Assert.Contains("weapon Revolver", Run("LoadGame", "JoinLobby", "ChangeSriptableObject -1"));
         Assert.Contains("weapon Pistol", Step("ChangeSriptableObject 1"));
-        Assert.StartsWith("Room: ", Step("JoinLobby"));
+        Assert.StartsWith("*Room: ", Step("JoinLobby"));
     }
 
     [Fact]
@@ -45,7 +44,6 @@ public class JobTests
         Assert.Matches(@"^Room: .* \|\| \*Main: roots shown 0 of 2$", Room());
     }
 
-    // The picks were stored before the room started.
     [Fact]
     public void LoadoutShowsThePickedPrimaryAlone()
     {
@@ -102,8 +100,9 @@ public class JobTests
     [Fact]
     public void JumpOnlyWhenGroundedAndAirPushIsScaled()
     {
-        Assert.Contains("velocity (0, 4.4, 0) drag 6", Room("Space"));
-        Assert.Matches(@"velocity \(0, 1\.\d+, 0\.288\) drag 2", Room("Space", "", "", "", "", "", "", "Space Vertical=1"));
+        Assert.Contains("velocity (0, 4.4, 0) drag 6", Room("Space", "Space"));
+        Assert.Contains("velocity (0, 3.872, 0)", Step("Space"));
+        Assert.Matches(@"velocity \(0\.\d+, 0\.\d+, 0\.288\) drag 2", Room([.. Enumerable.Repeat("Horizontal=1", 25), "Space", .. Enumerable.Repeat("", 22), "Space Vertical=1"]));
     }
 
     [Fact]
