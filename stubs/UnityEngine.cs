@@ -231,7 +231,7 @@ public static class Input
 
     public static bool GetKey(KeyCode key) => held.Contains(key);
     public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
-    public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
+    public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
     public static bool GetKeyDown(KeyCode key) => GetKey(key) && !before.Contains(key);
     public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 }
