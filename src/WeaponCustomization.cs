@@ -18,9 +18,9 @@ public class WeaponCustomization : MonoBehaviour
         SceneManager.LoadScene("Lobby");
     }
 
-    public void EnableLaser(bool redDotSight)
+    public void EnableLaser(bool on)
     {
-        Laser = redDotSight;
+        Laser = on;
         LaserObj.SetActive(Laser);
     }
 }
